@@ -1,0 +1,211 @@
+using UnityEngine;
+
+/// <summary>
+/// Regular enemy that flies straight, fires three parallel shots and has the most HP of the three.
+/// </summary>
+public class MoveFireE008 : MonoBehaviour
+{
+    public GameObject tama008;
+    AudioSource audioSource;
+    int noOfBullet;
+    Vector3 Pos;
+    float interval;
+    float intervalDef;
+    public GameObject CapPower;
+    public GameObject CapHp;
+    public GameObject CapPowerF;
+    public GameObject CapHpF;
+    public GameObject GapMuteki;
+
+    float Speed;
+    Vector3 ePos;
+    float hitLimit;
+    bool des;
+    int getScore;
+    public AudioClip sound1;
+    public AudioClip sound2;
+
+    private float xlimit1 = gameMain.xlimit1;
+    private float xlimit2 = gameMain.xlimit2;
+    private float zlimit1 = gameMain.zlimit1;
+    private float zlimit2 = gameMain.zlimit2;
+
+    void Start()
+    {
+        Speed = 12.0f;
+        // Volley count: 30 on loop 0, 2 more per loop.
+        noOfBullet = 30 + StageController.roopNo * 2;
+        // 36 HP takes 36 bullet collisions, or 90 trigger steps at 0.4 each.
+        hitLimit = 36;
+        getScore = 120;
+        intervalDef = 0.4f;
+
+        audioSource = GetComponent<AudioSource>();
+        des = false;
+        interval = 0.0f;
+
+    }
+    void Update()
+    {
+
+        ePos = transform.position;
+        if (des)
+        {
+            Speed = Speed * 0.98f;
+            ePos.y -= 0.2f;
+
+        }
+        else
+        {
+            ePos.y = 40.0f;
+        }
+        ePos.z -= Speed * Time.deltaTime;
+        transform.position = ePos;
+        if (ePos.z < zlimit2)
+        {
+            Destroy(this.gameObject);
+        }
+
+        Pos = transform.position;
+
+        interval += Time.deltaTime;
+        if (Pos.z < -410.0f &&
+              noOfBullet > 0 &&
+           myShipCollision.des == false &&
+              des == false
+            && interval > intervalDef)
+        {
+
+            // Starts 3.5 left of centre and steps right, giving x offsets of -3.5, 0 and +3.5.
+            Pos.x -= 3.5f;
+            noOfBullet--;
+            for (int i = 0; i < 3; i++)
+            {
+                Instantiate(tama008, Pos, Quaternion.identity);
+                tama008.tag = "tamaE";
+                // Changes the prefab's scale, so this applies to shots created after this volley.
+                tama008.transform.localScale = new Vector3(0.75f, 0.75f, 2.0f);
+                Pos.x += 3.5f;
+            }
+            interval = 0.0f;
+        }
+
+    }
+
+    void OnCollisionEnter(Collision collision)
+    {
+        if (collision.gameObject.tag == "tama")
+        {
+            if (hitLimit > 0)
+            {
+                hitLimit--;
+                if (StageController.soundSwitch == 1)
+                {
+                    audioSource.PlayOneShot(sound1);
+                }
+                collision.gameObject.tag = "destroyed";
+                Destroy(collision.gameObject);
+                if (hitLimit <= 0)
+                {
+                    des = true;
+                    if (StageController.soundSwitch == 1)
+                    {
+                        audioSource.PlayOneShot(sound2);
+                    }
+                    this.GetComponent<ParticleSystem>().Play();
+                    if (myShipCollision.des == false)
+                    {
+                        gameMain.score += getScore;
+                    }
+                    float z = Random.Range(-45, 45);
+                    this.transform.rotation = Quaternion.Euler(0, 0, z);
+                    Invoke("Destroy", 1.0f);
+                }
+            }
+        }
+        else if (collision.gameObject.tag == "myship")
+        {
+            // A ram kills this enemy without awarding score.
+            hitLimit = 0;
+            des = true;
+            if (StageController.soundSwitch == 1)
+            {
+                audioSource.PlayOneShot(sound2);
+            }
+            this.GetComponent<ParticleSystem>().Play();
+            Invoke("Destroy", 1.0f);
+        }
+    }
+
+    private void OnTriggerStay(Collider collision)
+    {
+        if (collision.gameObject.tag == "tama")
+        {
+            if (hitLimit > 0)
+            {
+                // Trigger contact costs 0.4 HP on each physics step it lasts.
+                hitLimit = hitLimit - 0.4f;
+                if (StageController.soundSwitch == 1)
+                {
+                    audioSource.PlayOneShot(sound1);
+                }
+                if (hitLimit <= 0)
+                {
+                    des = true;
+                    if (StageController.soundSwitch == 1)
+                    {
+                        audioSource.PlayOneShot(sound2);
+                    }
+                    this.GetComponent<ParticleSystem>().Play();
+                    if (myShipCollision.des == false)
+                    {
+                        gameMain.score += getScore;
+                    }
+                    float z = Random.Range(-45, 45);
+                    this.transform.rotation = Quaternion.Euler(0, 0, z);
+                    Invoke("Destroy", 1.0f);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Runs 1 second after death; Pos here is the last firing position, shifted right by 7 if a
+    /// volley was fired.
+    /// </summary>
+    void Destroy()
+    {
+        des = false;
+        Destroy(this.gameObject);
+        // Drop chance 5 in 20: values 0 to 2 give HP capsules, 3 and 4 power capsules.
+        int rand = Random.Range(0, 20);
+        if (rand>=5) {
+            return;
+        }
+        switch (rand)
+        {
+            case 0:
+                GameObject cap0 = (GameObject)Instantiate(CapHp, Pos, Quaternion.Euler(0, Random.Range(-30, 30), 90));
+                cap0.tag = "capHp";
+                break;
+            case 1:
+                GameObject cap1 = (GameObject)Instantiate(CapHp, Pos, Quaternion.Euler(0, Random.Range(-30, 30), 90));
+                cap1.tag = "capHp";
+                break;
+            case 2:
+           
+                GameObject cap2 = (GameObject)Instantiate(CapHp, Pos, Quaternion.Euler(0, Random.Range(-30, 30), 90));
+                cap2.tag = "capHp";
+                break;
+            case 3:
+                GameObject cap3 = (GameObject)Instantiate(CapPower, Pos, Quaternion.Euler(0, Random.Range(-30, 30), 90));
+                cap3.tag = "capPower";
+                break;
+            default:
+                GameObject cap4 = (GameObject)Instantiate(CapPower, Pos, Quaternion.Euler(0, Random.Range(-30, 30), 90));
+                cap4.tag = "capPower";
+                break;
+        }
+    }
+
+}

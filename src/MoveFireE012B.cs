@@ -1,0 +1,201 @@
+using UnityEngine;
+
+/// <summary>
+/// Enemy coming from behind: moves toward +z, fires three-way volleys once past z -400, and is
+/// worth 200.
+/// </summary>
+public class MoveFireE012B : MonoBehaviour
+{
+    float xlimit1 = gameMain.xlimit1;
+    float xlimit2 = gameMain.xlimit2;
+    float zlimit1 = gameMain.zlimit1;
+    float zlimit2 = gameMain.zlimit2;
+    // Start is called before the first frame update
+    public GameObject tama002;
+    private int noOfBullet;
+    private Vector3 Pos;
+    private float interval;
+    private float intervalDef;
+    public GameObject CapPower;
+    public GameObject CapHp;
+    public GameObject CapPowerF;
+    public GameObject CapHpF;
+    public GameObject GapMuteki;
+
+    private float Speed;
+    private Vector3 ePos;
+    private float hitLimit;
+    private bool des;//破壊フラグ
+    private int getScore;
+    // 効果音用のAudioSource
+    public AudioClip sound1;
+    public AudioClip sound2;
+    AudioSource audioSource;
+    void Start()
+    {
+        Speed = 22;
+        // 16 volleys plus two more per loop.
+        noOfBullet = 16 + StageController.roopNo * 2;
+        hitLimit = 30;
+        getScore = 200;
+        intervalDef = 0.3f;
+        audioSource = GetComponent<AudioSource>();
+        des = false;
+        interval = 0;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        ePos = this.transform.position;
+
+        if (des)
+        {
+            Speed = Speed * 0.98f;
+            ePos.y = ePos.y - 0.2f;
+        }
+        else { ePos.y = 40; }
+        // Adds to z, unlike the other craft, so it moves the opposite way and the zlimit2 check
+        // below only catches it if it begins below that line.
+        ePos.z = ePos.z + Speed * Time.deltaTime;
+        this.transform.position = ePos;
+
+        if (ePos.z < zlimit2)//自機通過後に消す
+        {
+            Destroy(this.gameObject);
+        }
+
+
+        //弾を撃つ
+        Pos = this.transform.position;
+        interval = interval + Time.deltaTime;
+        // No upper z bound, so it keeps firing every 0.3 seconds once below -400 until out of
+        // volleys.
+        if (Pos.z < -400 && noOfBullet > 0 && !myShipCollision.des && !des && interval > intervalDef)
+        {
+            // Three shots 8 units apart, centred on the craft: x-8, x and x+8.
+            Pos.x = Pos.x - 8;
+            noOfBullet--;
+            for (int i = 0; i < 3; i++)
+            {
+                Instantiate(tama002, Pos, Quaternion.identity);
+                tama002.tag = "tamaE";
+                Pos.x = Pos.x + 8;
+            }
+            interval = 0;
+        }
+    }
+
+    // 接触した瞬間に実行
+    void OnCollisionEnter(Collision collision)
+    {
+        if (collision.gameObject.tag == "tama" && hitLimit > 0)
+        {
+            hitLimit = hitLimit - 1;
+            if (StageController.soundSwitch == 1)
+            {
+                //接触の瞬間に爆発音を鳴らす
+                audioSource.PlayOneShot(sound1);
+            }
+            collision.gameObject.tag = "destroyed";
+            Destroy(collision.gameObject);
+            if (hitLimit <= 0)
+            {
+                des = true;
+                if (StageController.soundSwitch == 1)
+                {
+                    //接触の瞬間に爆発音を鳴らす
+                    audioSource.PlayOneShot(sound2);
+                }
+                GetComponent<ParticleSystem>().Play();
+                if (!myShipCollision.des) { gameMain.score = gameMain.score + getScore; }
+                float y = Random.Range(-45, 45);
+                // The 180 degree yaw keeps the wreck facing the way it was flying.
+                this.transform.rotation = Quaternion.Euler(0f, 180f, y);
+                // A bullet kill waits 2 seconds before removal, but a trigger kill waits only 1.
+                Invoke("Destroy", 2.0f);
+            }
+
+        }
+        else if (collision.gameObject.tag == "myship")
+        {
+            hitLimit = 0;
+            des = true;
+            if (StageController.soundSwitch == 1)
+            {
+                //接触の瞬間に爆発音を鳴らす
+                audioSource.PlayOneShot(sound2);
+            }
+            GetComponent<ParticleSystem>().Play();
+            Invoke("Destroy", 2.0f);
+        }
+
+    }
+
+    //トリガー接触中
+    void OnTriggerStay(Collider collision)
+    {
+        if (collision.gameObject.tag == "tama" && hitLimit > 0)
+        {
+            // Trigger contact costs 0.4 each physics step, so 30 points last 75 steps.
+            hitLimit = hitLimit - 0.4f;
+            if (StageController.soundSwitch == 1)
+            {
+                //接触の瞬間に爆発音を鳴らす
+                audioSource.PlayOneShot(sound1);
+            }
+            if (hitLimit <= 0)
+            {
+                des = true;
+                //本体オブジェクト以外は詳しく調べないので、destroyedタグが付いている必要は無い。
+                if (StageController.soundSwitch == 1)
+                {
+                    //接触の瞬間に爆発音を鳴らす
+                    audioSource.PlayOneShot(sound2);
+                }
+                GetComponent<ParticleSystem>().Play();
+                if (!myShipCollision.des) { gameMain.score = gameMain.score + getScore; }
+                float y = Random.Range(-45, 45);
+                this.transform.rotation = Quaternion.Euler(0f, 0f, y);
+                Invoke("Destroy", 1.0f);
+            }
+        }
+    }
+
+    //消去する
+    void Destroy()
+    {
+        des = false;
+        Destroy(this.gameObject);
+
+        //ボム
+
+        int v = Random.Range(0, 30);
+        if (v < 5)
+        {
+            switch (v)
+            {
+                case 0:
+                    GameObject capHp = Instantiate(CapHp, Pos, Quaternion.Euler(0f, Random.Range(-30, 30), 90f));
+                    capHp.tag = "capHp";
+                    break;
+                case 1:
+                    GameObject cappower = Instantiate(CapPower, Pos, Quaternion.Euler(0f, Random.Range(-30, 30), 90f));
+                    cappower.tag = "capPower";
+                    break;
+                case 2:
+                    GameObject capHpf = Instantiate(CapHpF, Pos, Quaternion.Euler(0f, Random.Range(-30, 30), 90f));
+                    capHpf.tag = "capHpF";
+                    break;
+                case 3:
+                    GameObject cappowerf = Instantiate(CapPowerF, Pos, Quaternion.Euler(0f, Random.Range(-30, 30), 90f));
+                    cappowerf.tag = "capPowerF";
+                    break;
+                case 4:
+                    GameObject capMuteki = Instantiate(GapMuteki, Pos, Quaternion.Euler(0f, Random.Range(-30, 30), 90f));
+                    capMuteki.tag = "capMuteki";
+                    break;
+            }
+        }
+    }
+}
