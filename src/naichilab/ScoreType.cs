@@ -1,0 +1,7 @@
+namespace naichilab
+{
+	public enum ScoreType
+	{
+		Number,
+	}
+}
