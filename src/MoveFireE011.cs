@@ -62,6 +62,7 @@ public class MoveFireE011 : MonoBehaviour
         // Rotate takes degrees per call, not per second, so the spin follows frame rate.
         this.transform.Rotate(new Vector3(rotspeed, 0, 0));
         this.transform.position = ePos;
+        Pos = this.transform.position;
 
         if (ePos.z < zlimit2)//自機通過後に消す
         {
@@ -151,8 +152,6 @@ public class MoveFireE011 : MonoBehaviour
     //消去する
     void Destroy()
     {
-        // Pos is never assigned in this class, so any drop spawns at its default, the world
-        // origin.
         des = false;
         Destroy(this.gameObject);
 

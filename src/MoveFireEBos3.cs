@@ -247,7 +247,6 @@ public class MoveFireEBos3 : MonoBehaviour
         Destroy(this.gameObject);
         gameMain.stageClearTsw = false;
         StageController.stageNo = 1;
-        // This is copied before the getScore bonus is added to gameMain.score below.
         StageController.score = gameMain.score;
         StageController.hitLimitM = myShipCollision.hitLimit;
 
@@ -255,6 +254,7 @@ public class MoveFireEBos3 : MonoBehaviour
             SceneManager.LoadScene("titleScene");
         }else{
             gameMain.score += getScore;
+            StageController.score = gameMain.score;
 
             Vector3 p = BossBar.transform.position;
             p.x += 1000;

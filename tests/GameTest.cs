@@ -35,4 +35,25 @@ public abstract class GameTest
     {
         target.gameObject.SendMessage("OnCollisionEnter", new Collision(other));
     }
+
+    protected static GameObject Tagged(string tag)
+    {
+        return new GameObject(tag) { tag = tag };
+    }
+
+    protected static T Spawn<T>(Vector3 position, string tag = "Untagged") where T : Component, new()
+    {
+        var spawned = new GameObject(typeof(T).Name) { tag = tag };
+        spawned.transform.position = position;
+        return spawned.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// Calls one of the start's generic scene builders (Craft, Prefab) for a type named at run time.
+    /// </summary>
+    protected static object Build(string method, System.Type type, params object[] args)
+    {
+        return System.Linq.Enumerable.Single(typeof(Program).GetMethods(), m => m.Name == method && m.IsGenericMethod)
+            .MakeGenericMethod(type).Invoke(null, args);
+    }
 }
