@@ -1,0 +1,65 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class EndingTests : GameTest
+{
+    static endingControllerforTxt Roll()
+    {
+        SceneManager.LoadScene("endingScene");
+        Engine.Frame(0);
+        Screen.height = 10;
+        var roll = new GameObject("EndRoll").AddComponent<endingControllerforTxt>();
+        Engine.Frame(FrameTime);
+        return roll;
+    }
+
+    static string SceneAfter(System.Action touch)
+    {
+        touch();
+        Engine.Frame(FrameTime);
+        return SceneManager.GetActiveScene().name;
+    }
+
+    [Fact]
+    public void TouchLeavesOnlyASecondAfterTheRollHasPassedTwiceTheScreenHeight()
+    {
+        var roll = Roll();
+        Program.Play(0.1f);
+        Assert.InRange(roll.transform.position.y, 11f, 12f);
+        Assert.Equal("endingScene", SceneAfter(roll.touchScreen));
+        Program.Play(() => roll.transform.position.y > 20);
+        Program.Play(0.5f);
+        Assert.InRange(roll.transform.position.y, 20f, 22f);
+        Assert.Equal("endingScene", SceneAfter(roll.touchScreen));
+        Program.Play(0.6f);
+        Assert.Equal("gameScene", SceneAfter(roll.touchScreen));
+    }
+
+    [Fact]
+    public void PassEndingLeavesWhileTheRollScrolls()
+    {
+        var roll = Roll();
+        Assert.Equal("gameScene", SceneAfter(roll.passEnding));
+    }
+
+    [Theory]
+    [InlineData(0, "scene")]
+    [InlineData(1, "SP1")]
+    [InlineData(2, "SP2")]
+    [InlineData(3, "SP3")]
+    [InlineData(4, "SP3")]
+    public void EndingPictureFollowsTheLoop(int loop, string sprite)
+    {
+        StageController.roopNo = loop;
+        var picture = new GameObject("EndingImage").AddComponent<endingImageExchanger>();
+        picture.BgImage = new GameObject("BgImage").AddComponent<Image>();
+        picture.BgImage.sprite = new Sprite { name = "scene" };
+        picture.SP1 = new Sprite { name = "SP1" };
+        picture.SP2 = new Sprite { name = "SP2" };
+        picture.SP3 = new Sprite { name = "SP3" };
+        Engine.Frame(FrameTime);
+        Assert.Equal(sprite, picture.BgImage.sprite.name);
+    }
+}
