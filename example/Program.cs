@@ -12,7 +12,7 @@ using UnityEngine.UI;
 public static class Program
 {
     public const float FrameTime = 1f / 60;
-    static readonly string[] capsuleTags = { "capHp", "capPower", "capHpF", "capPowerF", "capMuteki" };
+    public static readonly string[] CapsuleTags = { "capHp", "capPower", "capHpF", "capPowerF", "capMuteki" };
 
     public static void Main()
     {
@@ -39,7 +39,7 @@ public static class Program
         Shoot(playerShot, ship.gameObject, craft.gameObject);
         Console.Write("3. Two shots downed the craft: score " + gameMain.score);
         Play(() => GameObject.Find(craft.name) == null);
-        var capsule = capsuleTags.SelectMany(GameObject.FindGameObjectsWithTag).FirstOrDefault();
+        var capsule = CapsuleTags.SelectMany(GameObject.FindGameObjectsWithTag).FirstOrDefault();
         Console.WriteLine("; removed, capsule dropped: " + (capsule == null ? "none" : capsule.tag));
 
         var boss = Craft<MoveFireEBos1>(new Vector3(0, 40, -395));
@@ -76,11 +76,7 @@ public static class Program
         Engine.Frame(0);
         Screen.height = 10;
         var roll = new GameObject("EndRoll").AddComponent<endingControllerforTxt>();
-        var picture = new GameObject("EndingImage").AddComponent<endingImageExchanger>();
-        picture.BgImage = new GameObject("BgImage").AddComponent<Image>();
-        picture.SP1 = new Sprite { name = "SP1" };
-        picture.SP2 = new Sprite { name = "SP2" };
-        picture.SP3 = new Sprite { name = "SP3" };
+        var picture = EndingPicture();
         Engine.Frame(FrameTime);
         roll.touchScreen();
         Engine.Frame(FrameTime);
@@ -178,6 +174,16 @@ public static class Program
             typeof(myShipCollision).GetField(name).SetValue(script, Prefab(name));
         }
         return script;
+    }
+
+    public static endingImageExchanger EndingPicture()
+    {
+        var picture = new GameObject("EndingImage").AddComponent<endingImageExchanger>();
+        picture.BgImage = new GameObject("BgImage").AddComponent<Image>();
+        picture.SP1 = new Sprite { name = "SP1" };
+        picture.SP2 = new Sprite { name = "SP2" };
+        picture.SP3 = new Sprite { name = "SP3" };
+        return picture;
     }
 
     /// <summary>

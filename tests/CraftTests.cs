@@ -5,8 +5,6 @@ using Xunit;
 
 public class CraftTests : GameTest
 {
-    static readonly string[] capsuleTags = { "capHp", "capPower", "capHpF", "capPowerF", "capMuteki" };
-
     static MonoBehaviour Craft(Type type, float z)
     {
         return (MonoBehaviour)Build("Craft", type, new Vector3(0, 0, z));
@@ -59,7 +57,7 @@ public class CraftTests : GameTest
         Assert.NotNull(GameObject.Find(type.Name));
         Program.Play(() => GameObject.Find(type.Name) == null, 0.2f);
         Assert.Null(GameObject.Find(type.Name));
-        Assert.All(capsuleTags.SelectMany(GameObject.FindGameObjectsWithTag), capsule =>
+        Assert.All(Program.CapsuleTags.SelectMany(GameObject.FindGameObjectsWithTag), capsule =>
             Assert.Equal((craft.transform.position.x, craft.transform.position.z), (capsule.transform.position.x, capsule.transform.position.z)));
 
         var rammed = Craft(type, -420);
@@ -80,7 +78,7 @@ public class CraftTests : GameTest
             Hit(craft, Tagged("tama"));
         }
         Program.Play(() => GameObject.Find("MoveFireE011") == null, 2f);
-        var capsule = capsuleTags.SelectMany(GameObject.FindGameObjectsWithTag).Single();
+        var capsule = Program.CapsuleTags.SelectMany(GameObject.FindGameObjectsWithTag).Single();
         Assert.Equal(craft.transform.position, capsule.transform.position);
         Engine.Frame(FrameTime);
         Assert.NotNull(GameObject.Find(capsule.name));

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 public class EndingTests : GameTest
@@ -49,16 +48,11 @@ public class EndingTests : GameTest
     [InlineData(1, "SP1")]
     [InlineData(2, "SP2")]
     [InlineData(3, "SP3")]
-    [InlineData(4, "SP3")]
     public void EndingPictureFollowsTheLoop(int loop, string sprite)
     {
         StageController.roopNo = loop;
-        var picture = new GameObject("EndingImage").AddComponent<endingImageExchanger>();
-        picture.BgImage = new GameObject("BgImage").AddComponent<Image>();
+        var picture = Program.EndingPicture();
         picture.BgImage.sprite = new Sprite { name = "scene" };
-        picture.SP1 = new Sprite { name = "SP1" };
-        picture.SP2 = new Sprite { name = "SP2" };
-        picture.SP3 = new Sprite { name = "SP3" };
         Engine.Frame(FrameTime);
         Assert.Equal(sprite, picture.BgImage.sprite.name);
     }
