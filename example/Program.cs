@@ -72,10 +72,7 @@ public static class Program
         Console.WriteLine("; loaded " + SceneManager.GetActiveScene().name);
 
         StageController.roopNo = 1;
-        SceneManager.LoadScene("endingScene");
-        Engine.Frame(0);
-        Screen.height = 10;
-        var roll = new GameObject("EndRoll").AddComponent<endingControllerforTxt>();
+        var roll = EndRoll();
         var picture = EndingPicture();
         Engine.Frame(FrameTime);
         roll.touchScreen();
@@ -174,6 +171,17 @@ public static class Program
             typeof(myShipCollision).GetField(name).SetValue(script, Prefab(name));
         }
         return script;
+    }
+
+    /// <summary>
+    /// The ending scene's scrolling text, on a screen small enough for a short roll.
+    /// </summary>
+    public static endingControllerforTxt EndRoll()
+    {
+        SceneManager.LoadScene("endingScene");
+        Engine.Frame(0);
+        Screen.height = 10;
+        return new GameObject("EndRoll").AddComponent<endingControllerforTxt>();
     }
 
     public static endingImageExchanger EndingPicture()

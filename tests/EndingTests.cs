@@ -6,10 +6,7 @@ public class EndingTests : GameTest
 {
     static endingControllerforTxt Roll()
     {
-        SceneManager.LoadScene("endingScene");
-        Engine.Frame(0);
-        Screen.height = 10;
-        var roll = new GameObject("EndRoll").AddComponent<endingControllerforTxt>();
+        var roll = Program.EndRoll();
         Engine.Frame(FrameTime);
         return roll;
     }
