@@ -55,12 +55,11 @@ public class MoveFireE012B : MonoBehaviour
             ePos.y = ePos.y - 0.2f;
         }
         else { ePos.y = 40; }
-        // Adds to z, unlike the other craft, so it moves the opposite way and the zlimit2 check
-        // below only catches it if it begins below that line.
+        // Adds to z, unlike the other craft, so it moves the opposite way and leaves past zlimit1.
         ePos.z = ePos.z + Speed * Time.deltaTime;
         this.transform.position = ePos;
 
-        if (ePos.z < zlimit2)//自機通過後に消す
+        if (ePos.z > zlimit1)//自機通過後に消す
         {
             Destroy(this.gameObject);
         }

@@ -198,9 +198,7 @@ public class MoveFireEBos1 : MonoBehaviour
                     audioSource.PlayOneShot(sound2);
                 }
                 this.GetComponent<ParticleSystem>().Play();
-                // This names a method called Destroy, which this class does not declare, so
-                // nothing is scheduled here.
-                Invoke("Destroy", 3.0f);
+                Invoke("AfterDestroy", 3.0f);
             }
         }
     }

@@ -184,9 +184,7 @@ public class MoveFireEBos2 : MonoBehaviour
                 audioSource.PlayOneShot(sound2);
             }
             GetComponent<ParticleSystem>().Play();
-            // Ramming leads to the Destroy named by Invoke; with no such method here, the
-            // stage-clear code in AfterDestroy does not run.
-            Invoke("Destroy", 3.0f);
+            Invoke("AfterDestroy", 3.0f);
         }
 
     }

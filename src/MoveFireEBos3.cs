@@ -205,7 +205,7 @@ public class MoveFireEBos3 : MonoBehaviour
             audioSource.PlayOneShot(sound2);
             ParticleSystem ps = GetComponent<ParticleSystem>();
             ps.Play();
-            Invoke( "Destroy" , 3 );
+            Invoke( "AfterDestroy" , 3 );
         }
     }
 

@@ -62,6 +62,25 @@ public class BossTests : GameTest
         Assert.False(gameMain.stageClearTsw);
     }
 
+    [Theory]
+    [InlineData(typeof(MoveFireEBos1))]
+    [InlineData(typeof(MoveFireEBos2))]
+    [InlineData(typeof(MoveFireEBos3))]
+    public void RammedBossIsRemovedAndTheTitleLoaded(Type type)
+    {
+        var ship = Program.Ship(new Vector3(0, 40, -490));
+        Program.BossBar();
+        var boss = Boss(type);
+        Engine.Frame(FrameTime);
+        myShipCollision.des = true;
+        Hit(boss, ship.gameObject);
+        Program.Play(2.9f);
+        Assert.Equal("gameScene", SceneManager.GetActiveScene().name);
+        Program.Play(0.2f);
+        Assert.Null(GameObject.Find(type.Name));
+        Assert.Equal("titleScene", SceneManager.GetActiveScene().name);
+    }
+
     [Fact]
     public void BossDestroyedWithTheShipDownLoadsTheTitle()
     {

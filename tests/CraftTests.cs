@@ -84,6 +84,18 @@ public class CraftTests : GameTest
         Assert.NotNull(GameObject.Find(capsule.name));
     }
 
+    [Fact]
+    public void E012BComesUpFromBehindAndLeavesPastTheTop()
+    {
+        Program.Ship(new Vector3(0, 40, -490));
+        var craft = (MoveFireE012B)Craft(typeof(MoveFireE012B), -520);
+        craft.tama002 = Program.Prefab<TamaE002move>("TamaE002move", "tamaE");
+        Program.Play(0.5f);
+        Assert.NotNull(GameObject.Find("MoveFireE012B"));
+        Program.Play(() => GameObject.Find("MoveFireE012B") == null, 6f);
+        Assert.InRange(craft.transform.position.z, -400f, -399f);
+    }
+
     [Theory]
     [InlineData(typeof(MoveFireE001), 4)]
     [InlineData(typeof(MoveFireE010), 13)]
