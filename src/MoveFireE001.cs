@@ -90,10 +90,8 @@ public class MoveFireE001 : MonoBehaviour
         if (Pos.z < -410 && noOfBullet > 0 && !myShipCollision.des && !des&&interval>intervalDef)
         {
             noOfBullet--;
-            Instantiate(tama001, Pos, Quaternion.identity);
-            // This sets the tag on the prefab asset rather than on the spawned clone, so it takes
-            // effect on clones made later.
-            tama001.tag = "tamaE";
+            GameObject tama001Instance = Instantiate(tama001, Pos, Quaternion.identity);
+            tama001Instance.tag = "tamaE";
             interval = 0f;
         }
 

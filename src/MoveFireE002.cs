@@ -94,13 +94,10 @@ public class MoveFireE002 : MonoBehaviour
             int deg = 350;
             for (int i = 0; i < 3; i++)
             {
-                Instantiate(tama00Round, Pos, Quaternion.identity);
-                // deg and speed are written to the prefab after the Instantiate call, so each
-                // clone gets the values set for the bullet before it. The first volley uses
-                // whatever the prefab held.
-                tama00Round.GetComponent<TamaE005round>().deg = deg;
-                tama00Round.GetComponent<TamaE005round>().bulltmSpeed = 20;
-                tama00Round.tag = "tamaE";
+                GameObject tama00RoundInstance = Instantiate(tama00Round, Pos, Quaternion.identity);
+                tama00RoundInstance.GetComponent<TamaE005round>().deg = deg;
+                tama00RoundInstance.GetComponent<TamaE005round>().bulltmSpeed = 20;
+                tama00RoundInstance.tag = "tamaE";
                 deg += 10;
 
             }

@@ -79,19 +79,17 @@ public class MoveFireE003 : MonoBehaviour
             // The offsets -6, +2, +8 and +2 place bullets at x-6, x-4, x+4 and x+6, which are two
             // pairs with a gap in the middle.
             Pos.x -= 6;
-            Instantiate(tama003, Pos, Quaternion.identity);
-            // The tag is set on the prefab, not on the clone, so it applies to clones spawned
-            // afterward.
-            tama003.tag = "tamaE";
+            GameObject tama003Instance = Instantiate(tama003, Pos, Quaternion.identity);
+            tama003Instance.tag = "tamaE";
             Pos.x += 2;
-            Instantiate(tama003, Pos, Quaternion.identity);
-            tama003.tag = "tamaE";
+            tama003Instance = Instantiate(tama003, Pos, Quaternion.identity);
+            tama003Instance.tag = "tamaE";
             Pos.x += 8;
-            Instantiate(tama003, Pos, Quaternion.identity);
-            tama003.tag = "tamaE";
+            tama003Instance = Instantiate(tama003, Pos, Quaternion.identity);
+            tama003Instance.tag = "tamaE";
             Pos.x += 2;
-            Instantiate(tama003, Pos, Quaternion.identity);
-            tama003.tag = "tamaE";
+            tama003Instance = Instantiate(tama003, Pos, Quaternion.identity);
+            tama003Instance.tag = "tamaE";
             interval = 0f;
         }
 

@@ -82,12 +82,10 @@ public class MoveFireE004 : MonoBehaviour
             {
                 // The integer range has an exclusive max, so the angle falls in -45 to 44 degrees.
                 deg = Random.Range(0, 90) - 45;
-                Instantiate(tama004, Pos, Quaternion.identity);
-                // Angle and speed are set on the prefab after cloning, so each clone carries the
-                // previous bullet's random angle.
-                tama004.GetComponent<TamaE005round>().deg = deg;
-                tama004.GetComponent<TamaE005round>().bulltmSpeed = 18;
-                tama004.tag = "tamaE";
+                GameObject tama004Instance = Instantiate(tama004, Pos, Quaternion.identity);
+                tama004Instance.GetComponent<TamaE005round>().deg = deg;
+                tama004Instance.GetComponent<TamaE005round>().bulltmSpeed = 18;
+                tama004Instance.tag = "tamaE";
 
             }
             interval = 0f;

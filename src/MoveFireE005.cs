@@ -77,13 +77,10 @@ public class MoveFireE005 : MonoBehaviour
             // Twelve steps of 30 degrees cover 0 to 330 degrees, a full circle.
             for (int i = 0; i < 12 ; i++)
             {
-                Instantiate(tama005, Pos, Quaternion.identity);
-                // These values go to the prefab after Instantiate, so each clone gets the angle
-                // set in the previous iteration. The first bullet uses whatever the prefab held,
-                // so the ring is rotated by one step.
-                tama005.GetComponent<TamaE005round>().deg = deg;
-                tama005.GetComponent<TamaE005round>().bulltmSpeed = 20;
-                tama005.tag = "tamaE";
+                GameObject tama005Instance = Instantiate(tama005, Pos, Quaternion.identity);
+                tama005Instance.GetComponent<TamaE005round>().deg = deg;
+                tama005Instance.GetComponent<TamaE005round>().bulltmSpeed = 20;
+                tama005Instance.tag = "tamaE";
                 deg += 30;
 
             }

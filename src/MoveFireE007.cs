@@ -100,11 +100,10 @@ public class MoveFireE007 : MonoBehaviour
             int deg = 320;
             for (int i = 0; i < 5; i++)
             {
-                Instantiate(tama007, Pos, Quaternion.identity);
-                // Set on the prefab after cloning, so the values reach the clones that come later.
-                tama007.GetComponent<TamaE007round>().deg = deg;
-                tama007.GetComponent<TamaE007round>().bulltmSpeed = 20.0f;
-                tama007.tag = "tamaE";
+                GameObject tama007Instance = Instantiate(tama007, Pos, Quaternion.identity);
+                tama007Instance.GetComponent<TamaE007round>().deg = deg;
+                tama007Instance.GetComponent<TamaE007round>().bulltmSpeed = 20.0f;
+                tama007Instance.tag = "tamaE";
                 deg += 20;
             }
             interval = 0.0f;

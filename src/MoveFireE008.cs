@@ -81,10 +81,9 @@ public class MoveFireE008 : MonoBehaviour
             noOfBullet--;
             for (int i = 0; i < 3; i++)
             {
-                Instantiate(tama008, Pos, Quaternion.identity);
-                tama008.tag = "tamaE";
-                // Changes the prefab's scale, so this applies to shots created after this volley.
-                tama008.transform.localScale = new Vector3(0.75f, 0.75f, 2.0f);
+                GameObject tama008Instance = Instantiate(tama008, Pos, Quaternion.identity);
+                tama008Instance.tag = "tamaE";
+                tama008Instance.transform.localScale = new Vector3(0.75f, 0.75f, 2.0f);
                 Pos.x += 3.5f;
             }
             interval = 0.0f;

@@ -85,11 +85,11 @@ public class MoveFireE009 : MonoBehaviour
             // The two shot types appear 3 units left and 3 units right of the enemy.
             Pos.x -= 3.0f;
             noOfBullet--;
-            Instantiate(tama009s, Pos, Quaternion.identity);
-            tama009s.tag = "tamaE";
+            GameObject tama009sInstance = Instantiate(tama009s, Pos, Quaternion.identity);
+            tama009sInstance.tag = "tamaE";
             Pos.x += 6.0f;
-            Instantiate(tama009c, Pos, Quaternion.identity);
-            tama009c.tag = "tamaE";
+            GameObject tama009cInstance = Instantiate(tama009c, Pos, Quaternion.identity);
+            tama009cInstance.tag = "tamaE";
 
             interval = 0.0f;
 

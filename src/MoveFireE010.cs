@@ -103,11 +103,11 @@ public class MoveFireE010 : MonoBehaviour
             noOfBullet--;
             // The pair is spread 2 units apart, one unit either side of centre.
             Pos.x--;
-            Instantiate(tama002, Pos, Quaternion.identity);
-            tama002.tag = "tamaE";
+            GameObject tama002Instance = Instantiate(tama002, Pos, Quaternion.identity);
+            tama002Instance.tag = "tamaE";
             Pos.x = Pos.x + 2;
-            Instantiate(tama002, Pos, Quaternion.identity);
-            tama002.tag = "tamaE";
+            tama002Instance = Instantiate(tama002, Pos, Quaternion.identity);
+            tama002Instance.tag = "tamaE";
             interval = 0;
         }
     }

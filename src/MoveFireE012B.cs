@@ -77,8 +77,8 @@ public class MoveFireE012B : MonoBehaviour
             noOfBullet--;
             for (int i = 0; i < 3; i++)
             {
-                Instantiate(tama002, Pos, Quaternion.identity);
-                tama002.tag = "tamaE";
+                GameObject tama002Instance = Instantiate(tama002, Pos, Quaternion.identity);
+                tama002Instance.tag = "tamaE";
                 Pos.x = Pos.x + 8;
             }
             interval = 0;
@@ -155,7 +155,7 @@ public class MoveFireE012B : MonoBehaviour
                 GetComponent<ParticleSystem>().Play();
                 if (!myShipCollision.des) { gameMain.score = gameMain.score + getScore; }
                 float y = Random.Range(-45, 45);
-                this.transform.rotation = Quaternion.Euler(0f, 0f, y);
+                this.transform.rotation = Quaternion.Euler(0f, 180f, y);
                 Invoke("Destroy", 1.0f);
             }
         }

@@ -76,8 +76,8 @@ public class MoveFireE012F : MonoBehaviour
             noOfBullet--;
             for (int i = 0; i < 3; i++)
             {
-                Instantiate(tama002, Pos, Quaternion.identity);
-                tama002.tag = "tamaE";
+                GameObject tama002Instance = Instantiate(tama002, Pos, Quaternion.identity);
+                tama002Instance.tag = "tamaE";
                 Pos.x = Pos.x + 8;
             }
             interval = 0;

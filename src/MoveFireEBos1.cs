@@ -127,18 +127,15 @@ public class MoveFireEBos1 : MonoBehaviour
             int deg = 300;
             for (int i = 0; i < 7; i++)
             {
-                Instantiate(tama005, Pos1, Quaternion.identity);
-                // deg and speed are written to the prefab after Instantiate, so each clone takes
-                // the values set on the prefab before it; the first volley uses whatever the
-                // prefab held.
-                tama005.GetComponent<TamaE005round>().deg = deg;
-                tama005.GetComponent<TamaE005round>().bulltmSpeed = 18 + StageController.roopNo;
-                tama005.tag = "tamaE";
+                GameObject tama005Instance = Instantiate(tama005, Pos1, Quaternion.identity);
+                tama005Instance.GetComponent<TamaE005round>().deg = deg;
+                tama005Instance.GetComponent<TamaE005round>().bulltmSpeed = 18 + StageController.roopNo;
+                tama005Instance.tag = "tamaE";
 
-                Instantiate(tama005, Pos2, Quaternion.identity);
-                tama005.GetComponent<TamaE005round>().deg = deg;
-                tama005.GetComponent<TamaE005round>().bulltmSpeed = 18 + StageController.roopNo;
-                tama005.tag = "tamaE";
+                tama005Instance = Instantiate(tama005, Pos2, Quaternion.identity);
+                tama005Instance.GetComponent<TamaE005round>().deg = deg;
+                tama005Instance.GetComponent<TamaE005round>().bulltmSpeed = 18 + StageController.roopNo;
+                tama005Instance.tag = "tamaE";
                 deg += 20;
             }
             interval = 0.0f;
@@ -182,7 +179,6 @@ public class MoveFireEBos1 : MonoBehaviour
                     }
                     float z = Random.Range(-45, 45);
                     this.transform.rotation = Quaternion.Euler(0, 0, z);
-                    gameMain.stageClearTsw = true;
                     Invoke("AfterDestroy", 3.0f);
                 }
             }
@@ -234,7 +230,6 @@ public class MoveFireEBos1 : MonoBehaviour
                     }
                     float z = Random.Range(-45, 45);
                     this.transform.rotation = Quaternion.Euler(0, 0, z);
-                    gameMain.stageClearTsw = true;
                     // This path waits 5 seconds before AfterDestroy, the collision path only 3.
                     Invoke("AfterDestroy", 5.0f);
                 }

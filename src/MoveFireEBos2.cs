@@ -123,16 +123,14 @@ public class MoveFireEBos2 : MonoBehaviour
             // Nine rounds per muzzle, 20 degrees apart, from 280 to 440 degrees.
             for (int i = 0; i < 9; i++)
             {
-                Instantiate(tama005, Pos1, Quaternion.identity);
-                // These values go to the prefab after the Instantiate call, so each clone takes
-                // what the previous round wrote and the first volley uses the prefab's own values.
-                tama005.GetComponent<TamaE005round>().deg = deg;
-                tama005.GetComponent<TamaE005round>().bulltmSpeed = 17 + StageController.roopNo * 2;
-                tama005.tag = "tamaE";
-                Instantiate(tama005, Pos2, Quaternion.identity);
-                tama005.GetComponent<TamaE005round>().deg = deg;
-                tama005.GetComponent<TamaE005round>().bulltmSpeed = 17 + StageController.roopNo * 2;
-                tama005.tag = "tamaE";
+                GameObject tama005Instance = Instantiate(tama005, Pos1, Quaternion.identity);
+                tama005Instance.GetComponent<TamaE005round>().deg = deg;
+                tama005Instance.GetComponent<TamaE005round>().bulltmSpeed = 17 + StageController.roopNo * 2;
+                tama005Instance.tag = "tamaE";
+                tama005Instance = Instantiate(tama005, Pos2, Quaternion.identity);
+                tama005Instance.GetComponent<TamaE005round>().deg = deg;
+                tama005Instance.GetComponent<TamaE005round>().bulltmSpeed = 17 + StageController.roopNo * 2;
+                tama005Instance.tag = "tamaE";
                 deg = deg + 20;
             }
             interval = 0;
@@ -218,9 +216,6 @@ public class MoveFireEBos2 : MonoBehaviour
                 if (!myShipCollision.des) { gameMain.stageClearTsw = true; }
                 float y = Random.Range(-45, 45);
                 this.transform.rotation = Quaternion.Euler(0f, 0f, y);
-                // This sets stageClearTsw even when the player is down, unlike the bullet-kill
-                // path.
-                gameMain.stageClearTsw = true;
                 // A trigger kill waits 5 seconds and a bullet kill 3.
                 Invoke("AfterDestroy", 5.0f);
             }

@@ -194,7 +194,6 @@ public class MoveFireEBos3 : MonoBehaviour
                 float r = Random.Range(-45, 45);
                 transform.rotation = Quaternion.Euler(0, 0, r);
                 
-                gameMain.stageClearTsw = true;
                 Invoke( "AfterDestroy" , 3 );
             }
         }else if(collision.gameObject.tag == "myship" && des == false){
@@ -202,7 +201,9 @@ public class MoveFireEBos3 : MonoBehaviour
             hitLimit = 0;
             des = true;
             
-            audioSource.PlayOneShot(sound2);
+            if(StageController.soundSwitch == 1){
+                audioSource.PlayOneShot(sound2);
+            }
             ParticleSystem ps = GetComponent<ParticleSystem>();
             ps.Play();
             Invoke( "AfterDestroy" , 3 );
@@ -219,12 +220,16 @@ public class MoveFireEBos3 : MonoBehaviour
             bossSlider.value = sv;
             BarImage.color = new Color(bc[sv,0],bc[sv,1],bc[sv,2],1);
             
-            audioSource.PlayOneShot(sound1);
+            if(StageController.soundSwitch == 1){
+                audioSource.PlayOneShot(sound1);
+            }
 
             if(hitLimit <= 0 && des == false)
             {
                 des = true;
-                audioSource.PlayOneShot(sound2);
+                if(StageController.soundSwitch == 1){
+                    audioSource.PlayOneShot(sound2);
+                }
                 ParticleSystem ps = GetComponent<ParticleSystem>();
                 ps.Play();
                 if(myShipCollision.des == false){gameMain.stageClearTsw = true;}
@@ -232,7 +237,6 @@ public class MoveFireEBos3 : MonoBehaviour
                 float r = Random.Range(-45, 45);
                 transform.rotation = Quaternion.Euler(0, 0, r);
                 
-                gameMain.stageClearTsw = true;
                 Invoke( "AfterDestroy" , 5 );
             }
         }

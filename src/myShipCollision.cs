@@ -283,6 +283,7 @@ public class myShipCollision : MonoBehaviour
             myMaterial.EnableKeyword("_EMISSION");
             gameObject.layer = 12;//自機がvoid12 敵がvoid13を指定中
             // After 5 seconds resetMuteki turns emission off and restores layer 8.
+            CancelInvoke("resetMuteki");
             Invoke("resetMuteki", 5);
         }
     }

@@ -62,6 +62,17 @@ public class BossTests : GameTest
         Assert.False(gameMain.stageClearTsw);
     }
 
+    [Fact]
+    public void Boss2FiresEachRoundOfItsFanAtItsOwnAngle()
+    {
+        Program.Ship(new Vector3(0, 40, -490));
+        Program.BossBar();
+        Boss(typeof(MoveFireEBos2));
+        Program.Play(() => GameObject.FindGameObjectsWithTag("tamaE").Length > 0, 10f);
+        var degs = GameObject.FindGameObjectsWithTag("tamaE").Select(shot => shot.GetComponent<TamaE005round>().deg).OrderBy(deg => deg);
+        Assert.Equal(Enumerable.Range(0, 18).Select(i => 280.0 + i / 2 * 20), degs);
+    }
+
     [Theory]
     [InlineData(typeof(MoveFireEBos1))]
     [InlineData(typeof(MoveFireEBos2))]

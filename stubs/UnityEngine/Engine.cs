@@ -14,7 +14,7 @@ namespace UnityEngine
         const double Epsilon = 1e-4;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        static readonly List<(MonoBehaviour owner, double due, int frame, Action run)> tasks = new List<(MonoBehaviour, double, int, Action)>();
+        static readonly List<(MonoBehaviour owner, string name, double due, int frame, Action run)> tasks = new List<(MonoBehaviour, string, double, int, Action)>();
         static readonly List<(GameObject target, double due)> destroys = new List<(GameObject, double)>();
         internal static double now;
         internal static string activeScene = "";
@@ -79,9 +79,14 @@ namespace UnityEngine
             method.Invoke(script, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
-        internal static void Schedule(MonoBehaviour owner, float delay, Action run)
+        internal static void Schedule(MonoBehaviour owner, string name, float delay, Action run)
         {
-            tasks.Add((owner, now + delay, frame, run));
+            tasks.Add((owner, name, now + delay, frame, run));
+        }
+
+        internal static void Cancel(MonoBehaviour owner, string name)
+        {
+            tasks.RemoveAll(t => t.owner == owner && t.name == name);
         }
 
         internal static void Step(MonoBehaviour owner, IEnumerator routine)
@@ -89,7 +94,7 @@ namespace UnityEngine
             if (routine.MoveNext())
             {
                 var wait = routine.Current as WaitForSeconds;
-                Schedule(owner, wait == null ? 0f : wait.seconds, () => Step(owner, routine));
+                Schedule(owner, null, wait == null ? 0f : wait.seconds, () => Step(owner, routine));
             }
         }
 

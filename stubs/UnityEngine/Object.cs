@@ -128,7 +128,12 @@ namespace UnityEngine
                 Debug.Log("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
                 return;
             }
-            Engine.Schedule(this, time, () => Engine.Call(this, method));
+            Engine.Schedule(this, methodName, time, () => Engine.Call(this, method));
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            Engine.Cancel(this, methodName);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
