@@ -72,7 +72,7 @@ public class MoveFireE007 : MonoBehaviour
 
         // t grows per frame, not per second, so how fast it weaves depends on frame rate; the body
         // also tilts by up to 20 degrees with the swing.
-        rr = (float)Math.Cos((double)t) * 2;
+        rr = (float)Math.Cos(t) * 2;
         ePos.x = ox + rr;
         t += 0.05f;
         transform.rotation = Quaternion.Euler(0, 0, rr * 10);
@@ -129,15 +129,15 @@ public class MoveFireE007 : MonoBehaviour
         {
             case 0:
                 // Spawns at the last firing position, Pos, which is refreshed every frame.
-                GameObject cap0 = (GameObject)Instantiate(CapHp, Pos, Quaternion.Euler(0, UnityEngine.Random.Range(-30, 30), 90));
+                GameObject cap0 = Instantiate(CapHp, Pos, Quaternion.Euler(0, UnityEngine.Random.Range(-30, 30), 90));
                 cap0.tag = "capHp";
                 break;
             case 1:
-                GameObject cap1 = (GameObject)Instantiate(CapPower, Pos, Quaternion.Euler(0, UnityEngine.Random.Range(-30, 30), 90));
+                GameObject cap1 = Instantiate(CapPower, Pos, Quaternion.Euler(0, UnityEngine.Random.Range(-30, 30), 90));
                 cap1.tag = "capPower";
                 break;
             case 2:
-                GameObject cap2 = (GameObject)Instantiate(CapPower, Pos, Quaternion.Euler(0, UnityEngine.Random.Range(-30, 30), 90));
+                GameObject cap2 = Instantiate(CapPower, Pos, Quaternion.Euler(0, UnityEngine.Random.Range(-30, 30), 90));
                 cap2.tag = "capPower";
                 break;
             default:

@@ -184,24 +184,24 @@ public class MoveFireE008 : MonoBehaviour
         switch (rand)
         {
             case 0:
-                GameObject cap0 = (GameObject)Instantiate(CapHp, Pos, Quaternion.Euler(0, Random.Range(-30, 30), 90));
+                GameObject cap0 = Instantiate(CapHp, Pos, Quaternion.Euler(0, Random.Range(-30, 30), 90));
                 cap0.tag = "capHp";
                 break;
             case 1:
-                GameObject cap1 = (GameObject)Instantiate(CapHp, Pos, Quaternion.Euler(0, Random.Range(-30, 30), 90));
+                GameObject cap1 = Instantiate(CapHp, Pos, Quaternion.Euler(0, Random.Range(-30, 30), 90));
                 cap1.tag = "capHp";
                 break;
             case 2:
            
-                GameObject cap2 = (GameObject)Instantiate(CapHp, Pos, Quaternion.Euler(0, Random.Range(-30, 30), 90));
+                GameObject cap2 = Instantiate(CapHp, Pos, Quaternion.Euler(0, Random.Range(-30, 30), 90));
                 cap2.tag = "capHp";
                 break;
             case 3:
-                GameObject cap3 = (GameObject)Instantiate(CapPower, Pos, Quaternion.Euler(0, Random.Range(-30, 30), 90));
+                GameObject cap3 = Instantiate(CapPower, Pos, Quaternion.Euler(0, Random.Range(-30, 30), 90));
                 cap3.tag = "capPower";
                 break;
             default:
-                GameObject cap4 = (GameObject)Instantiate(CapPower, Pos, Quaternion.Euler(0, Random.Range(-30, 30), 90));
+                GameObject cap4 = Instantiate(CapPower, Pos, Quaternion.Euler(0, Random.Range(-30, 30), 90));
                 cap4.tag = "capPower";
                 break;
         }

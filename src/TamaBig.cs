@@ -23,8 +23,7 @@ public class TamaBig : MonoBehaviour
 
         // roopNo is added twice, giving 25 + 4*roopNo, so loop 1 gives 29.
         bulltmSpeed = 25 + StageController.roopNo * 2;
-        int i = StageController.roopNo;
-        bulltmSpeed += i*2;
+        bulltmSpeed += StageController.roopNo * 2;
     }
 
     void Update()

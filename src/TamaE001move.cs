@@ -26,14 +26,13 @@ public class TamaE001move : MonoBehaviour
         ppx = myshipPos.x - thisPos.x;
         ppz = myshipPos.z - thisPos.z;
         // Unit direction. A zero distance makes ppP 0 and the direction NaN.
-        ppP = (float)System.Math.Sqrt(System.Math.Pow((double)ppx, 2) + System.Math.Pow((double)ppz, 2));
+        ppP = (float)System.Math.Sqrt(System.Math.Pow(ppx, 2) + System.Math.Pow(ppz, 2));
         bulltmX = ppx/ppP;
         bulltmZ = ppz/ppP;
 
         // Gives 18 + 4*roopNo, so loop 1 gives 22.
         bulltmSpeed = 18 + StageController.roopNo * 2;
-        int i = StageController.roopNo;
-        bulltmSpeed += i*2;
+        bulltmSpeed += StageController.roopNo * 2;
                     
     }
 

@@ -30,14 +30,13 @@ public class TamaE002move : MonoBehaviour
         ppz = mp.z - thisPos.z;
         // Dividing by the distance gives a unit direction. If the spawn point equals the aim
         // point, ppP is 0 and the direction is NaN.
-        ppP = (float)System.Math.Sqrt(System.Math.Pow((double)ppx, 2) + System.Math.Pow((double)ppz, 2));
+        ppP = (float)System.Math.Sqrt(System.Math.Pow(ppx, 2) + System.Math.Pow(ppz, 2));
         bulltmX = ppx/ppP;
         bulltmZ = ppz/ppP;
 
         // Gives 16 + 4*roopNo, so loop 1 gives 20.
         bulltmSpeed = 16 + StageController.roopNo * 2;
-        int i = StageController.roopNo;
-        bulltmSpeed += i*2;
+        bulltmSpeed += StageController.roopNo * 2;
 
                     
     }
