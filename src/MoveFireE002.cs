@@ -136,8 +136,8 @@ public class MoveFireE002 : MonoBehaviour
                 {
                     gameMain.score += getScore;
                 }
-                float RL = Random.Range(-45, 45);
-                transform.rotation = Quaternion.Euler(0f, 0f, RL);
+                float z = Random.Range(-45, 45);
+                transform.rotation = Quaternion.Euler(0f, 0f, z);
 
 
 
@@ -183,8 +183,8 @@ public class MoveFireE002 : MonoBehaviour
                 {
                     gameMain.score += getScore;
                 }
-                float RL = Random.Range(-45, 45);
-                transform.rotation = Quaternion.Euler(0f, 0f, RL);
+                float z = Random.Range(-45, 45);
+                transform.rotation = Quaternion.Euler(0f, 0f, z);
 
                 Invoke("Destroy", 1f);
             }

@@ -127,8 +127,8 @@ public class MoveFireE003 : MonoBehaviour
                     gameMain.score += getScore;
                 }
 
-                float RL = Random.Range(-45, 45);
-                transform.rotation = Quaternion.Euler(0f, 0f, RL);
+                float z = Random.Range(-45, 45);
+                transform.rotation = Quaternion.Euler(0f, 0f, z);
 
 
 
@@ -176,8 +176,8 @@ public class MoveFireE003 : MonoBehaviour
                 {
                     gameMain.score += getScore;
                 }
-                float RL = Random.Range(-45, 45);
-                transform.rotation = Quaternion.Euler(0f, 0f, RL);
+                float z = Random.Range(-45, 45);
+                transform.rotation = Quaternion.Euler(0f, 0f, z);
 
                 // Killing by trigger uses a 1 s delay, unlike the 2 s delay on collision kills.
                 Invoke("Destroy", 1f);

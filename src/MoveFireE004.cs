@@ -126,8 +126,8 @@ public class MoveFireE004 : MonoBehaviour
                     gameMain.score += getScore;
                 }
 
-                float RL = Random.Range(-45, 45);
-                transform.rotation = Quaternion.Euler(0f, 0f, RL);
+                float z = Random.Range(-45, 45);
+                transform.rotation = Quaternion.Euler(0f, 0f, z);
 
 
 
@@ -172,8 +172,8 @@ public class MoveFireE004 : MonoBehaviour
                 {
                     gameMain.score += getScore;
                 }
-                float RL = Random.Range(-45, 45);
-                transform.rotation = Quaternion.Euler(0f, 0f, RL);
+                float z = Random.Range(-45, 45);
+                transform.rotation = Quaternion.Euler(0f, 0f, z);
 
                 Invoke("Destroy", 1f);
             }

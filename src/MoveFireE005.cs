@@ -121,8 +121,8 @@ public class MoveFireE005 : MonoBehaviour
                     gameMain.score += getScore;
                 }
 
-                float RL = Random.Range(-45, 45);
-                transform.rotation = Quaternion.Euler(0f, 0f, RL);
+                float z = Random.Range(-45, 45);
+                transform.rotation = Quaternion.Euler(0f, 0f, z);
 
 
 
@@ -167,8 +167,8 @@ public class MoveFireE005 : MonoBehaviour
                 {
                     gameMain.score += getScore;
                 }
-                float RL = Random.Range(-45, 45);
-                transform.rotation = Quaternion.Euler(0f, 0f, RL);
+                float z = Random.Range(-45, 45);
+                transform.rotation = Quaternion.Euler(0f, 0f, z);
 
                 Invoke("Destroy", 1f);
             }

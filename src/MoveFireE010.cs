@@ -140,8 +140,8 @@ public class MoveFireE010 : MonoBehaviour
                 GetComponent<ParticleSystem>().Play();
                 // No score is given if the player is already down.
                 if (!myShipCollision.des) { gameMain.score = gameMain.score + getScore; }
-                float y = Random.Range(-45, 45);
-                this.transform.rotation = Quaternion.Euler(0f, 0f, y);
+                float z = Random.Range(-45, 45);
+                this.transform.rotation = Quaternion.Euler(0f, 0f, z);
                 Invoke("Destroy", 1.0f);
             }
 
@@ -184,8 +184,8 @@ public class MoveFireE010 : MonoBehaviour
                 }
                 GetComponent<ParticleSystem>().Play();
                 if (!myShipCollision.des) { gameMain.score = gameMain.score + getScore; }
-                float y = Random.Range(-45, 45);
-                this.transform.rotation = Quaternion.Euler(0f, 0f, y);
+                float z = Random.Range(-45, 45);
+                this.transform.rotation = Quaternion.Euler(0f, 0f, z);
                 Invoke("Destroy", 1.0f);
             }
         }

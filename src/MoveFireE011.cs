@@ -99,8 +99,8 @@ public class MoveFireE011 : MonoBehaviour
                 GetComponent<ParticleSystem>().Play();
                 // No score is given if the player is already down.
                 if (!myShipCollision.des) { gameMain.score = gameMain.score + getScore; }
-                float y = Random.Range(-45, 45);
-                this.transform.rotation = Quaternion.Euler(0f, 0f, y);
+                float z = Random.Range(-45, 45);
+                this.transform.rotation = Quaternion.Euler(0f, 0f, z);
                 Invoke("Destroy", 1.0f);
             }
         }
@@ -142,8 +142,8 @@ public class MoveFireE011 : MonoBehaviour
                 }
                 GetComponent<ParticleSystem>().Play();
                 if (!myShipCollision.des) { gameMain.score = gameMain.score + getScore; }
-                float y = Random.Range(-45, 45);
-                this.transform.rotation = Quaternion.Euler(0f, 0f, y);
+                float z = Random.Range(-45, 45);
+                this.transform.rotation = Quaternion.Euler(0f, 0f, z);
                 Invoke("Destroy", 1.0f);
             }
         }

@@ -108,9 +108,9 @@ public class MoveFireE012B : MonoBehaviour
                 }
                 GetComponent<ParticleSystem>().Play();
                 if (!myShipCollision.des) { gameMain.score = gameMain.score + getScore; }
-                float y = Random.Range(-45, 45);
+                float z = Random.Range(-45, 45);
                 // The 180 degree yaw keeps the wreck facing the way it was flying.
-                this.transform.rotation = Quaternion.Euler(0f, 180f, y);
+                this.transform.rotation = Quaternion.Euler(0f, 180f, z);
                 // A bullet kill waits 2 seconds before removal, but a trigger kill waits only 1.
                 Invoke("Destroy", 2.0f);
             }
@@ -154,8 +154,8 @@ public class MoveFireE012B : MonoBehaviour
                 }
                 GetComponent<ParticleSystem>().Play();
                 if (!myShipCollision.des) { gameMain.score = gameMain.score + getScore; }
-                float y = Random.Range(-45, 45);
-                this.transform.rotation = Quaternion.Euler(0f, 180f, y);
+                float z = Random.Range(-45, 45);
+                this.transform.rotation = Quaternion.Euler(0f, 180f, z);
                 Invoke("Destroy", 1.0f);
             }
         }

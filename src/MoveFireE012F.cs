@@ -109,8 +109,8 @@ public class MoveFireE012F : MonoBehaviour
                 }
                 GetComponent<ParticleSystem>().Play();
                 if (!myShipCollision.des) { gameMain.score = gameMain.score + getScore; }
-                float y = Random.Range(-45, 45);
-                this.transform.rotation = Quaternion.Euler(0f, 0f, y);
+                float z = Random.Range(-45, 45);
+                this.transform.rotation = Quaternion.Euler(0f, 0f, z);
                 // A bullet kill leaves the wreck for 2 seconds and a trigger kill for 1.
                 Invoke("Destroy", 2.0f);
             }
@@ -154,8 +154,8 @@ public class MoveFireE012F : MonoBehaviour
                 }
                 GetComponent<ParticleSystem>().Play();
                 if (!myShipCollision.des) { gameMain.score = gameMain.score + getScore; }
-                float y = Random.Range(-45, 45);
-                this.transform.rotation = Quaternion.Euler(0f, 0f, y);
+                float z = Random.Range(-45, 45);
+                this.transform.rotation = Quaternion.Euler(0f, 0f, z);
                 Invoke("Destroy", 1.0f);
             }
         }

@@ -166,8 +166,8 @@ public class MoveFireEBos2 : MonoBehaviour
                 GetComponent<ParticleSystem>().Play();
                 // stageClearTsw is set only while the player is alive.
                 if (!myShipCollision.des) { gameMain.stageClearTsw = true; }
-                float y = Random.Range(-45, 45);
-                this.transform.rotation = Quaternion.Euler(0f, 0f, y);
+                float z = Random.Range(-45, 45);
+                this.transform.rotation = Quaternion.Euler(0f, 0f, z);
                 Invoke("AfterDestroy", 3.0f);
             }
 
@@ -214,8 +214,8 @@ public class MoveFireEBos2 : MonoBehaviour
                 }
                 GetComponent<ParticleSystem>().Play();
                 if (!myShipCollision.des) { gameMain.stageClearTsw = true; }
-                float y = Random.Range(-45, 45);
-                this.transform.rotation = Quaternion.Euler(0f, 0f, y);
+                float z = Random.Range(-45, 45);
+                this.transform.rotation = Quaternion.Euler(0f, 0f, z);
                 // A trigger kill waits 5 seconds and a bullet kill 3.
                 Invoke("AfterDestroy", 5.0f);
             }

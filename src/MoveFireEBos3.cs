@@ -34,7 +34,7 @@ public class MoveFireEBos3 : MonoBehaviour
     private bool des;
     private int getScore;
     private float mainz;
-    private float kkk;
+    private float zWobble;
 
     // サンプルで使用する音源
     public AudioClip sound1;
@@ -112,8 +112,8 @@ public class MoveFireEBos3 : MonoBehaviour
         if(mainz > -440){mainz -= Speed * Time.deltaTime;}
         
         ePos.x = Mathf.Sin(Time.time * 3f) * 4;
-        kkk = Mathf.Cos(Time.time * 4f);
-        ePos.z = mainz + kkk * 6;
+        zWobble = Mathf.Cos(Time.time * 4f);
+        ePos.z = mainz + zWobble * 6;
 
         transform.position = ePos;
 
@@ -148,7 +148,7 @@ public class MoveFireEBos3 : MonoBehaviour
             }
 
             // The big shots come only while the cosine of the z wobble is positive.
-            if(kkk > 0){
+            if(zWobble > 0){
                 GameObject tBigInstance = Instantiate(tamaBig, Pos1, Quaternion.identity);
                 tBigInstance.tag = "tamaE";
                 GameObject tBigInstance2 = Instantiate(tamaBig, Pos2, Quaternion.identity);

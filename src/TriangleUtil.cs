@@ -46,8 +46,8 @@ public static class TriangleUtil
 			{
 				yield break;
 			}
-			var a = it.Current;
-			yield return a;
+			var i2 = it.Current;
+			yield return i2;
 			yield return i1;
 			yield return i0;
 		}
