@@ -96,7 +96,7 @@ public class MoveFireE010 : MonoBehaviour
         interval = interval + Time.deltaTime;
         // Fires only while z is between -480 and -400, while shots remain, while neither this
         // craft nor the player is destroyed, and at most once per 1.5 seconds.
-        if (Pos.z < -400 && Pos.z > -480 &&
+        if (Pos.z < zlimit1 && Pos.z > -480 &&
             noOfBullet > 0 && !myShipCollision.des && !des &&
             interval > intervalDef)
         {

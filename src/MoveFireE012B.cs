@@ -70,7 +70,7 @@ public class MoveFireE012B : MonoBehaviour
         interval = interval + Time.deltaTime;
         // No upper z bound, so it keeps firing every 0.3 seconds once below -400 until out of
         // volleys.
-        if (Pos.z < -400 && noOfBullet > 0 && !myShipCollision.des && !des && interval > intervalDef)
+        if (Pos.z < zlimit1 && noOfBullet > 0 && !myShipCollision.des && !des && interval > intervalDef)
         {
             // Three shots 8 units apart, centred on the craft: x-8, x and x+8.
             Pos.x = Pos.x - 8;

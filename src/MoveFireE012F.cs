@@ -69,7 +69,7 @@ public class MoveFireE012F : MonoBehaviour
         Pos = this.transform.position;
         interval = interval + Time.deltaTime;
         // Fires every 0.3 seconds once below z -400 until volleys run out, with no lower bound.
-        if (Pos.z < -400 && noOfBullet > 0 && !myShipCollision.des && !des && interval > intervalDef)
+        if (Pos.z < zlimit1 && noOfBullet > 0 && !myShipCollision.des && !des && interval > intervalDef)
         {
             // Shots land at x-8, x and x+8 around the craft.
             Pos.x = Pos.x - 8;

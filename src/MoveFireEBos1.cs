@@ -121,7 +121,7 @@ public class MoveFireEBos1 : MonoBehaviour
         interval += Time.deltaTime;
         // Firing starts only once the muzzle is past z = -420, and not while the player ship or
         // this boss is destroyed.
-        if (Pos1.z < -420.0f && myShipCollision.des == false && des == false && des == false && interval > intervalDef)
+        if (Pos1.z < -420.0f && myShipCollision.des == false && des == false && interval > intervalDef)
         {
             // Seven shots 20 degrees apart from each muzzle, covering 300 to 420 degrees.
             int deg = 300;

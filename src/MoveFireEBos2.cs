@@ -117,7 +117,7 @@ public class MoveFireEBos2 : MonoBehaviour
         Pos2.z = Pos2.z - 13;
 
         interval = interval + Time.deltaTime;
-        if (Pos1.z < -410 && !myShipCollision.des && !des && !des && interval > intervalDef)
+        if (Pos1.z < -410 && !myShipCollision.des && !des && interval > intervalDef)
         {
             float deg = 280;
             // Nine rounds per muzzle, 20 degrees apart, from 280 to 440 degrees.
