@@ -169,8 +169,8 @@ public class MoveFireE008 : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs 1 second after death; Pos here is the last firing position, shifted right by 7 if a
-    /// volley was fired.
+    /// Runs 1 second after death; Pos is re-read every frame and no volley shifts it while dying,
+    /// so the drop lands where the craft is.
     /// </summary>
     void Destroy()
     {

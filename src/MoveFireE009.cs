@@ -176,8 +176,8 @@ public class MoveFireE009 : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs 1 second after death. Pos is the last firing spot, 3 units right of where the enemy
-    /// was.
+    /// Runs 1 second after death. Pos is re-read every frame and no volley shifts it while dying,
+    /// so the drop lands where the enemy is.
     /// </summary>
     void Destroy()
     {

@@ -208,7 +208,7 @@ public class MoveFireEBos1 : MonoBehaviour
                 // Trigger contact drains 0.4 HP on every physics step it lasts, rather than once
                 // per bullet.
                 hitLimit -= 0.4f;
-                // hitLimit can fall below zero here, making sv negative before the des check runs.
+                // hitLimit can fall just below zero here, where sv truncates to 0.
                 sv = (int)((hitLimit / hitLimitb) * 10.0f);
                 bossSlider.value = sv;
                 BarImage.color = new Color(bc[sv, 0], bc[sv, 1], bc[sv, 2], 1.0f);

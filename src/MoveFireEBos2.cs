@@ -39,17 +39,17 @@ public class MoveFireEBos2 : MonoBehaviour
     //残りHPに応じたバーの色（11段階）
     float[,] bc = new float[,]
     {
-        {1.0f, 0.1f, 0.1f},     //10
-        {1.0f, 0.1f, 0.1f},     //9
-        {1.0f, 0.1f, 0.1f},     //8
-        {0.1f, 0.7f, 1.0f},     //7
-        {0.1f, 0.7f, 1.0f},     //6
+        {1.0f, 0.1f, 0.1f},     //0
+        {1.0f, 0.1f, 0.1f},     //1
+        {1.0f, 0.1f, 0.1f},     //2
+        {0.1f, 0.7f, 1.0f},     //3
+        {0.1f, 0.7f, 1.0f},     //4
         {0.1f, 0.5f, 1.0f},     //5
-        {0.1f, 0.5f, 1.0f},     //4
-        {0.1f, 0.5f, 1.0f},     //3
-        {0.1f, 0.2f, 1.0f},     //2
-        {0.1f, 0.2f, 1.0f},     //1
-        {0.1f, 0.1f, 1.0f}      //0
+        {0.1f, 0.5f, 1.0f},     //6
+        {0.1f, 0.5f, 1.0f},     //7
+        {0.1f, 0.2f, 1.0f},     //8
+        {0.1f, 0.2f, 1.0f},     //9
+        {0.1f, 0.1f, 1.0f}      //10
     };
     void Start()
     {
@@ -148,7 +148,7 @@ public class MoveFireEBos2 : MonoBehaviour
                 //接触の瞬間に爆発音を鳴らす
                 audioSource.PlayOneShot(sound1);
             }
-            // hitLimit can fall below zero, so sv can be negative.
+            // hitLimit can fall just below zero, where sv truncates to 0.
             sv = (int)((hitLimit / hitLimitb) * 10);
             bossSlider.value = sv;
             BarImage.color = new Color(bc[sv, 0], bc[sv, 1], bc[sv, 2], 1);
